@@ -1,0 +1,14 @@
+namespace Assets._GameAssets.Scripts
+{
+    public class Strings
+    {
+        public static string LevelScene = "Level1";
+
+        /// <summary>
+        /// Title text shown on the overlay when the level is failed.
+        /// </summary>
+        public static string LevelFailed = "GREAT!";
+
+        public static string LevelCompleted = "LEVEL PASSED!";
+    }
+}
