@@ -229,11 +229,11 @@ namespace Assets._GameAssets.Scripts
             // taken off during play; it is reset for the next level.
             PlayerPrefs.SetInt("TotalBlueCubesInLevel", 0);
 
-            if(PlayerPrefs.GetInt("CompleteLevelWithNoTimeBoosters") == 0)
+            if(PlayerPrefs.GetInt("CompleteLevelWithNoTimeBoosters") == 1)
             {
                 AchievementsControler.Instance.CheckAchievementUnlock(AchievementsControler.AchievementsTypes.CompleteLevelNoTimeBuster, 100);
             }
-            PlayerPrefs.SetInt("CompleteLevelWithNoTimeBoosters", 0);
+            PlayerPrefs.SetInt("CompleteLevelWithNoTimeBoosters", 1);
 
             // Zeroing time and stopping the timer before the delayed load keeps Update from
             // calling LevelFailed during the one-second wait.
