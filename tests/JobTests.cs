@@ -1,6 +1,6 @@
-using System;
-using System.IO;
+using Assets._GameAssets.Scripts;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine stand-in's state is static, so the tests run one at a time.
@@ -8,28 +8,27 @@ using Xunit;
 
 public class JobTests
 {
-    static StringWriter Capture()
+    [Fact]
+    public void Job01_FirstRunWritesDefaultsAndLoadsLevel1AfterSplash()
     {
-        var output = new StringWriter();
-        Console.SetOut(output);
-        return output;
+        Game.Play(seconds: 2.9f);
+        Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelReached"));
+        Assert.Equal(1, PlayerPrefs.GetInt("AudioState"));
+        Assert.Equal(1, PlayerPrefs.GetInt("CompleteLevelRotatingRight"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ContinuousDaysPlaying"));
+        Assert.NotEqual("", PlayerPrefs.GetString("DateTimeStart"));
+
+        Game.Run(0.2f);
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
     public void Job16_AchievementReachesSignInService()
     {
-        var output = Capture();
-        Engine.Launch(("TitleScene", () =>
-        {
-            var services = new GameObject("Services");
-            services.AddComponent<AchievementsControler>();
-            services.AddComponent<UIScript>();
-            services.AddComponent<PlayGamesScript>();
-        }));
-        Engine.Frame(1f / 60f);
-
-        AchievementsControler.Instance.CheckAchievementUnlock(AchievementsControler.AchievementsTypes.BreakXRings, 100);
-
-        Assert.Contains("PlayGames: ReportProgress ACHIEVEMENT_ID_17 100", output.ToString());
+        Game.Play();
+        PlayerPrefs.SetInt("AllTimeBrokenRings", 99);
+        Game.Hit(Game.Piece(0, "Hole"));
+        Assert.True(Game.Printed("PlayGames: ReportProgress ACHIEVEMENT_ID_17 100"));
     }
 }
