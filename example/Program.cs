@@ -75,7 +75,7 @@ static class Program
 
     static void Run(float seconds)
     {
-        for (float t = 0f; t < seconds; t += FrameLength)
+        for (int frames = (int)Math.Round(seconds / FrameLength); frames > 0; frames--)
         {
             Engine.Frame(FrameLength);
         }

@@ -33,7 +33,7 @@ static class Game
 
     public static void Run(float seconds)
     {
-        for (float t = 0f; t < seconds; t += FrameLength)
+        for (int frames = (int)Math.Round(seconds / FrameLength); frames > 0; frames--)
         {
             Engine.Frame(FrameLength);
         }
@@ -41,8 +41,8 @@ static class Game
 
     public static GameObject Piece(int floor, string name)
     {
-        var ring = Level.transform.GetChild(floor).Find("Ring");
-        return (ring.Find(name) ?? Level.transform.GetChild(floor).Find(name)).gameObject;
+        var at = Level.transform.GetChild(floor);
+        return (at.Find(name) ?? at.Find("Ring").Find(name)).gameObject;
     }
 
     public static void Hit(GameObject piece, float seconds = 0.3f)
@@ -52,8 +52,11 @@ static class Game
         Run(seconds);
     }
 
-    public static bool Printed(string text)
+    /// <summary>
+    /// How many times the text was printed since the start.
+    /// </summary>
+    public static int Printed(string text)
     {
-        return Output.ToString().Contains(text);
+        return Output.ToString().Split(text).Length - 1;
     }
 }
