@@ -177,7 +177,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         F,
         LeftArrow,
         RightArrow,

@@ -88,8 +88,6 @@ namespace UnityEngine
             Engine.Objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         internal void Attach(Component component)
         {
             component.gameObject = this;
