@@ -145,6 +145,10 @@ public class JobTests
         Assert.Equal("53", level.TimerLabelHUD.text);
         Assert.Equal(new Vector3(0f, 32f, 0f), cube.transform.position);
         Assert.Equal(0, PlayerPrefs.GetInt("TotalBlueCubesInLevel"));
+        // A booster was used: the finish grants "all boosters" but not "no boosters".
+        Game.Hit(level.transform.GetChild(5).gameObject);
+        Assert.Equal(1, Game.Printed("ACHIEVEMENT_ID_51"));
+        Assert.Equal(0, Game.Printed("ACHIEVEMENT_ID_47"));
     }
 
     [Fact]
