@@ -9,11 +9,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
-    const float FrameLength = 1f / 60f;
+    public const float FrameLength = 1f / 60f;
 
-    static void Main()
+    public static void Main()
     {
         Scenes.Launch();
         Run(3.2f);
@@ -73,7 +73,7 @@ static class Program
         }
     }
 
-    static void Run(float seconds)
+    public static void Run(float seconds)
     {
         for (int frames = (int)Math.Round(seconds / FrameLength); frames > 0; frames--)
         {
@@ -89,12 +89,12 @@ static class Program
     /// <summary>
     /// The ball falls onto the piece, the physics engine reports the collision, and play goes on.
     /// </summary>
-    static void Hit(GameObject piece)
+    public static void Hit(GameObject piece, float seconds = 0.3f)
     {
         var ball = GameObject.FindGameObjectWithTag("Player");
         ball.transform.position = piece.transform.position + new Vector3(0f, 0.3f, 0f);
         ball.SendMessage("OnTriggerEnter", piece.GetComponent<Collider>());
-        Run(0.3f);
+        Run(seconds);
     }
 
     static void Hud(string step)

@@ -4,13 +4,11 @@ using Assets._GameAssets.Scripts;
 using UnityEngine;
 
 /// <summary>
-/// Plays the game as example/Program.cs does: fresh saved values, the scenes from Scenes.cs, frames
-/// of 1/60 s, the ball moved onto a piece and its collision handed over.
+/// Starts the game as example/Program.cs does, with fresh saved values and the scenes from
+/// Scenes.cs; Program's Run and Hit play it on.
 /// </summary>
 static class Game
 {
-    public const float FrameLength = 1f / 60f;
-
     public static StringWriter Output;
 
     /// <summary>
@@ -24,32 +22,17 @@ static class Game
         Output = new StringWriter();
         Console.SetOut(Output);
         Scenes.Launch();
-        Run(seconds);
+        Program.Run(seconds);
         return Level;
     }
 
     public static LevelManager Level { get { return UnityEngine.Object.FindObjectOfType<LevelManager>(); } }
     public static BallController Ball { get { return UnityEngine.Object.FindObjectOfType<BallController>(); } }
 
-    public static void Run(float seconds)
-    {
-        for (int frames = (int)Math.Round(seconds / FrameLength); frames > 0; frames--)
-        {
-            Engine.Frame(FrameLength);
-        }
-    }
-
     public static GameObject Piece(int floor, string name)
     {
         var at = Level.transform.GetChild(floor);
         return (at.Find(name) ?? at.Find("Ring").Find(name)).gameObject;
-    }
-
-    public static void Hit(GameObject piece, float seconds = 0.3f)
-    {
-        Ball.transform.position = piece.transform.position + new Vector3(0f, 0.3f, 0f);
-        Ball.gameObject.SendMessage("OnTriggerEnter", piece.GetComponent<Collider>());
-        Run(seconds);
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public class JobTests
         Assert.Equal(1, PlayerPrefs.GetInt("ContinuousDaysPlaying"));
         Assert.NotEqual("", PlayerPrefs.GetString("DateTimeStart"));
 
-        Game.Run(0.2f);
+        Program.Run(0.2f);
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
     }
 
@@ -61,7 +61,7 @@ public class JobTests
         Assert.Equal("0", level.ScoreLabelHUD.text);
         Assert.Equal("level 1", level.CurrentLevelReached.text);
         Assert.Equal(1, PlayerPrefs.GetInt("TotalBlueCubesInLevel"));
-        Game.Run(1f);
+        Program.Run(1f);
         Assert.Equal("59", level.TimerLabelHUD.text);
     }
 
@@ -89,7 +89,7 @@ public class JobTests
         Assert.Equal("Red", swinging.tag);
         Assert.Contains("325o", swinging.GetComponent<MeshFilter>().mesh.name);
         var before = swinging.transform.localRotation;
-        Game.Run(0.5f);
+        Program.Run(0.5f);
         Assert.NotEqual(before.eulerAngles, swinging.transform.localRotation.eulerAngles);
     }
 
@@ -98,7 +98,7 @@ public class JobTests
     {
         Game.Play();
         var board = Game.Piece(0, "Board");
-        Game.Hit(board, Game.FrameLength);
+        Program.Hit(board, Program.FrameLength);
         var ball = Game.Ball;
         Assert.Equal(new Vector3(0f, 6f, 0f), ball.GetComponent<Rigidbody>().velocity);
         Assert.Equal(1, Game.Printed("AudioSource OneShot: PlayOneShot Bounce"));
@@ -106,7 +106,7 @@ public class JobTests
         Assert.Equal(0.11f, ball.transform.position.y, 3);
         Assert.Equal(ball.transform.position, board.transform.GetChild(0).position);
         Assert.NotEqual(Vector3.one, ball.BallTransformMesh.localScale);
-        Game.Run(0.2f);
+        Program.Run(0.2f);
         Assert.Equal(Vector3.one, ball.BallTransformMesh.localScale);
     }
 
@@ -116,22 +116,22 @@ public class JobTests
         var level = Game.Play();
         var shard = GameObject.FindGameObjectWithTag("BrokenGlass").transform.GetChild(0);
         var rest = shard.position;
-        Game.Hit(Game.Piece(0, "Hole"), 0.1f);
+        Program.Hit(Game.Piece(0, "Hole"), 0.1f);
         Assert.Equal("10", level.ScoreLabelHUD.text);
         Assert.Equal(30f, level.transform.GetChild(0).Find("Ring").position.y);
         Assert.NotEqual(Vector3.zero, shard.GetComponent<Rigidbody>().velocity);
-        Game.Run(0.7f);
+        Program.Run(0.7f);
         Assert.Equal(Vector3.zero, shard.GetComponent<Rigidbody>().velocity);
         Assert.Equal(rest, shard.position);
 
-        Game.Hit(Game.Piece(1, "Hole"));
-        Game.Hit(Game.Piece(2, "Hole"));
+        Program.Hit(Game.Piece(1, "Hole"));
+        Program.Hit(Game.Piece(2, "Hole"));
         Assert.Equal("90", level.ScoreLabelHUD.text);
-        Game.Hit(Game.Piece(3, "Board"));
+        Program.Hit(Game.Piece(3, "Board"));
         Assert.Equal("120", level.ScoreLabelHUD.text);
         Assert.Equal(30f, level.transform.GetChild(3).position.y);
         // The fireball is spent: the next board only bounces.
-        Game.Hit(Game.Piece(4, "Board"));
+        Program.Hit(Game.Piece(4, "Board"));
         Assert.Equal("120", level.ScoreLabelHUD.text);
     }
 
@@ -139,14 +139,14 @@ public class JobTests
     public void Job07_BlueCubeAddsThreeSeconds()
     {
         var level = Game.Play();
-        Game.Run(10f);
+        Program.Run(10f);
         var cube = Game.Piece(4, "BlueCube");
-        Game.Hit(cube);
+        Program.Hit(cube);
         Assert.Equal("53", level.TimerLabelHUD.text);
         Assert.Equal(new Vector3(0f, 32f, 0f), cube.transform.position);
         Assert.Equal(0, PlayerPrefs.GetInt("TotalBlueCubesInLevel"));
         // A booster was used: the finish grants "all boosters" but not "no boosters".
-        Game.Hit(level.transform.GetChild(5).gameObject);
+        Program.Hit(level.transform.GetChild(5).gameObject);
         Assert.Equal(1, Game.Printed("ACHIEVEMENT_ID_51"));
         Assert.Equal(0, Game.Printed("ACHIEVEMENT_ID_47"));
     }
@@ -155,10 +155,10 @@ public class JobTests
     public void Job08_CountdownFailsTheLevelAtZero()
     {
         var level = Game.Play();
-        Game.Run(30f);
+        Program.Run(30f);
         Assert.Equal("30", level.TimerLabelHUD.text);
         Assert.False(level.OverlayMenu.activeSelf);
-        Game.Run(30.2f);
+        Program.Run(30.2f);
         Assert.Equal("0", level.TimerLabelHUD.text);
         Assert.True(level.OverlayMenu.activeSelf);
         Assert.Equal(Strings.LevelFailed, level.OverlayMenuLabel.text);
@@ -168,7 +168,7 @@ public class JobTests
     public void Job09_FailOnRedThenContinueRestartOrRestartProgress()
     {
         var level = Game.Play();
-        Game.Hit(Game.Piece(0, "Red"));
+        Program.Hit(Game.Piece(0, "Red"));
         Assert.True(level.OverlayMenu.activeSelf);
         Assert.True(Game.Ball.GetComponent<Rigidbody>().isKinematic);
         Assert.Equal(1, Game.Printed("Appodeal: show BANNER_BOTTOM"));
@@ -177,12 +177,12 @@ public class JobTests
         Assert.Equal(1, Game.Printed("Rewarded Video Finished"));
         Assert.False(level.OverlayMenu.activeSelf);
         Assert.Equal(30f, level.transform.GetChild(0).Find("Ring").position.y);
-        Game.Run(2.5f);
+        Program.Run(2.5f);
         Assert.Equal("59", level.TimerLabelHUD.text);
         Assert.False(Game.Ball.GetComponent<Rigidbody>().isKinematic);
 
         level.RestartLevel();
-        Game.Run(0.1f);
+        Program.Run(0.1f);
         Assert.NotSame(level, Game.Level);
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Equal(2, PlayerPrefs.GetInt("AllTimeSameLevelPlaytrough"));
@@ -190,7 +190,7 @@ public class JobTests
         PlayerPrefs.SetInt("LevelReached", 4);
         GameManager.instance.CurrentLevel = 4;
         Game.Level.RestartProgress();
-        Game.Run(0.1f);
+        Program.Run(0.1f);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelReached"));
         Assert.Equal("1", Game.Level.LevelNumberLabelHUD.text);
     }
@@ -199,13 +199,13 @@ public class JobTests
     public void Job10_FinishSavesAndLoadsTheNextLevel()
     {
         var level = Game.Play();
-        Game.Hit(Game.Piece(0, "Hole"));
-        Game.Hit(level.transform.GetChild(5).gameObject);
+        Program.Hit(Game.Piece(0, "Hole"));
+        Program.Hit(level.transform.GetChild(5).gameObject);
         Assert.True(level.LevelFinishedLabelHUD.gameObject.activeSelf);
         Assert.Equal(Strings.LevelCompleted, level.LevelFinishedLabelHUD.text);
         Assert.Equal(1, Game.Printed("ReportScore LEADERBOARD_ID 10"));
         Assert.Equal(1, Game.Printed("ReportProgress ACHIEVEMENT_ID_52 100"));
-        Game.Run(1f);
+        Program.Run(1f);
         Assert.Equal(2, PlayerPrefs.GetInt("LevelReached"));
         Assert.Equal("LevelRandom", SceneManager.GetActiveScene().name);
         Assert.Equal("2", Game.Level.LevelNumberLabelHUD.text);
@@ -219,11 +219,11 @@ public class JobTests
             PlayerPrefs.SetInt("LevelReached", 1);
             PlayerPrefs.SetInt("ScoreReached", 25);
         });
-        Game.Hit(Game.Piece(0, "Hole"));
+        Program.Hit(Game.Piece(0, "Hole"));
         Assert.Equal("10", level.ScoreLabelHUD.text);
         Assert.Equal(25, PlayerPrefs.GetInt("ScoreReached"));
         Assert.Equal("25", level.CurrentBestScoreLabel.text);
-        Game.Hit(Game.Piece(1, "Hole"));
+        Program.Hit(Game.Piece(1, "Hole"));
         Assert.Equal(40, PlayerPrefs.GetInt("ScoreReached"));
         Assert.Equal("40", level.CurrentBestScoreLabel.text);
     }
@@ -233,18 +233,18 @@ public class JobTests
     {
         var level = Game.Play();
         Engine.SetInput(new Vector3(700f, 500f, 0f), true);
-        Engine.Frame(Game.FrameLength);
+        Engine.Frame(Program.FrameLength);
         Engine.SetInput(new Vector3(400f, 500f, 0f), true);
-        Engine.Frame(Game.FrameLength);
+        Engine.Frame(Program.FrameLength);
         Assert.Equal(300f * 300f / 1080f, level.transform.eulerAngles.y, 2);
         Assert.Equal(0, PlayerPrefs.GetInt("CompleteLevelRotatingRight"));
 
         Engine.SetInput(new Vector3(400f, 500f, 0f), false, KeyCode.LeftArrow);
-        Engine.Frame(Game.FrameLength);
+        Engine.Frame(Program.FrameLength);
         Assert.Equal(15f, level.transform.GetChild(1).localRotation.eulerAngles.y, 2);
         Assert.Equal(15f, GameManager.instance.LevelsPrefabs[0].transform.GetChild(1).localRotation.eulerAngles.y, 2);
         Engine.SetInput(new Vector3(400f, 500f, 0f), false, KeyCode.RightArrow);
-        Engine.Frame(Game.FrameLength);
+        Engine.Frame(Program.FrameLength);
         Assert.Equal(0f, level.transform.GetChild(1).localRotation.eulerAngles.y % 360f, 2);
     }
 
@@ -253,10 +253,10 @@ public class JobTests
     {
         var level = Game.Play();
         Game.Ball.transform.position = new Vector3(0f, -3f, 0f);
-        Game.Run(1f);
+        Program.Run(1f);
         Assert.Equal(-3f, level.CameraTarget.transform.position.y, 2);
         Game.Ball.transform.position = new Vector3(0f, 0f, 0f);
-        Game.Run(1f);
+        Program.Run(1f);
         Assert.Equal(-3f, level.CameraTarget.transform.position.y, 2);
     }
 
@@ -266,7 +266,7 @@ public class JobTests
         var level = Game.Play();
         var menu = (RectTransform)level.MainMenuButtons.transform;
         level.MainMenuButtonsShowHide();
-        Game.Run(0.2f);
+        Program.Run(0.2f);
         Assert.True(Game.Ball.GetComponent<Rigidbody>().isKinematic);
         Assert.True(level.MainMenuButtons.activeSelf);
         Assert.Equal(206f, menu.anchoredPosition.y);
@@ -275,18 +275,18 @@ public class JobTests
         Assert.Equal(0.8f, level.MainMenuButton.color.a);
         Assert.Equal(Color.white, level.SoundSwitch.color);
         var time = level.TimerLabelHUD.text;
-        Game.Run(2f);
+        Program.Run(2f);
         Assert.Equal(time, level.TimerLabelHUD.text);
 
         // Paused on a board: the missed bounce comes on resume.
         Game.Ball.gameObject.SendMessage("OnTriggerStay", Game.Piece(0, "Board").GetComponent<Collider>());
         level.MainMenuButtonsShowHide();
         Assert.Equal(new Vector3(0f, 6f, 0f), Game.Ball.GetComponent<Rigidbody>().velocity);
-        Game.Run(0.2f);
+        Program.Run(0.2f);
         Assert.False(level.MainMenuButtons.activeSelf);
         Assert.Equal(0f, level.SoundSwitch.color.a);
         Assert.Equal(Color.white, level.MainMenuButton.color);
-        Game.Run(1.5f);
+        Program.Run(1.5f);
         Assert.NotEqual(time, level.TimerLabelHUD.text);
     }
 
@@ -333,7 +333,7 @@ public class JobTests
     {
         Game.Play();
         PlayerPrefs.SetInt("AllTimeBrokenRings", 99);
-        Game.Hit(Game.Piece(0, "Hole"));
+        Program.Hit(Game.Piece(0, "Hole"));
         Assert.Equal(1, Game.Printed("PlayGames: ReportProgress ACHIEVEMENT_ID_17 100"));
     }
 
@@ -379,7 +379,7 @@ public class JobTests
         Assert.Equal(1, Game.Printed("Appodeal: show REWARDED_VIDEO"));
         Assert.Equal(1, Game.Printed("Rewarded Video Shown"));
         Assert.Equal(1, Game.Printed("Rewarded Video Closed"));
-        Game.Run(61f);
+        Program.Run(61f);
         ads.ShowInterstitial();
         Assert.Equal(1, Game.Printed("Appodeal: show INTERSTITIAL"));
     }
@@ -441,7 +441,7 @@ public class JobTests
 
         var spinner = UnityEngine.Object.FindObjectOfType<RotateObject>().transform;
         var before = spinner.eulerAngles.y;
-        Game.Run(1f);
+        Program.Run(1f);
         Assert.Equal(45f, spinner.eulerAngles.y - before, 0);
         Assert.Equal("60", UnityEngine.Object.FindObjectOfType<FPSText>().GetComponent<Text>().text);
 
@@ -457,15 +457,15 @@ public class JobTests
         var toast = Game.Level.HUD.transform.parent.Find("Toast").GetComponent<CanvasGroup>();
         Assert.False(toast.gameObject.activeSelf);
         Engine.SetInput(Vector3.zero, false, KeyCode.F);
-        Engine.Frame(Game.FrameLength);
+        Engine.Frame(Program.FrameLength);
         Assert.Equal(1, Game.Printed("ScreenCapture: Screenshot_0.png"));
         Assert.True(toast.gameObject.activeSelf);
         Assert.Equal("File Screenshot_0.png saved!", toast.GetComponentsInChildren<Text>()[0].text);
-        Game.Run(0.5f);
+        Program.Run(0.5f);
         Assert.InRange(toast.alpha, 0.4f, 0.6f);
-        Game.Run(1f);
+        Program.Run(1f);
         Assert.Equal(1f, toast.alpha);
-        Game.Run(1.6f);
+        Program.Run(1.6f);
         Assert.Equal(0f, toast.alpha);
     }
 }

@@ -69,14 +69,14 @@ public class RuleTests
     {
         var level = Game.Play();
         var board = Game.Piece(0, "Board");
-        Game.Hit(board, 0.1f);
-        Game.Hit(board, 0.1f);
+        Program.Hit(board, 0.1f);
+        Program.Hit(board, 0.1f);
         Assert.Equal(1, Game.Printed("PlayOneShot Bounce"));
 
         // A bounce ends the combo: the next hole scores 1x again.
-        Game.Hit(Game.Piece(0, "Hole"));
-        Game.Hit(Game.Piece(1, "Board"));
-        Game.Hit(Game.Piece(1, "Hole"));
+        Program.Hit(Game.Piece(0, "Hole"));
+        Program.Hit(Game.Piece(1, "Board"));
+        Program.Hit(Game.Piece(1, "Hole"));
         Assert.Equal("20", level.ScoreLabelHUD.text);
 
         // While a fireball, red pieces and cubes do not register; holes four and five score 10x
@@ -84,15 +84,15 @@ public class RuleTests
         level = Game.Play();
         for (int i = 0; i < 3; i++)
         {
-            Game.Hit(Game.Piece(i, "Hole"));
+            Program.Hit(Game.Piece(i, "Hole"));
         }
-        Game.Hit(Game.Piece(3, "Red"));
+        Program.Hit(Game.Piece(3, "Red"));
         var cube = Game.Piece(4, "BlueCube");
-        Game.Hit(cube);
+        Program.Hit(cube);
         Assert.False(level.OverlayMenu.activeSelf);
         Assert.NotEqual(32f, cube.transform.position.y);
-        Game.Hit(Game.Piece(3, "Hole"));
-        Game.Hit(Game.Piece(4, "Hole"));
+        Program.Hit(Game.Piece(3, "Hole"));
+        Program.Hit(Game.Piece(4, "Hole"));
         Assert.Equal("390", level.ScoreLabelHUD.text);
         Assert.Equal(new[] { "ACHIEVEMENT_ID_27", "ACHIEVEMENT_ID_28", "ACHIEVEMENT_ID_29", "ACHIEVEMENT_ID_30" }, Unlocked());
     }
@@ -101,15 +101,15 @@ public class RuleTests
     public void Timing_BoostersStopAt59AndEachEdgeWinUnlocksOnce()
     {
         var level = Game.Play();
-        Game.Hit(Game.Piece(4, "BlueCube"));
+        Program.Hit(Game.Piece(4, "BlueCube"));
         Assert.Equal("59", level.TimerLabelHUD.text);
 
         // Under 5 s left, over 30 s left, then each again: every win past the first of a kind
         // unlocks nothing more.
         foreach (var wait in new[] { 55f, 0f, 56f, 0f })
         {
-            Game.Run(wait);
-            Game.Hit(GameObject.FindGameObjectWithTag("LevelEnd"), 1.1f);
+            Program.Run(wait);
+            Program.Hit(GameObject.FindGameObjectWithTag("LevelEnd"), 1.1f);
         }
         Assert.Equal(5, PlayerPrefs.GetInt("LevelReached"));
         Assert.Equal(1, Game.Printed("ACHIEVEMENT_ID_48"));
