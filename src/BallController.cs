@@ -174,9 +174,8 @@ public class BallController : MonoBehaviour
             _ballRigidbody.AddForce(Vector3.up * JumpForce, ForceMode.Impulse);
             _bounceForbidden = true;
             _timeStamp = Time.time;
-            // The += moves the rigidbody down by half the ball's height minus 0.01. The decal sits
-            // just above the board surface, and the ball's position is changed as well.
-            MoveBreakDecal(_ballRigidbody.position += new Vector3(0f, -_ballSizeY / 2f + 0.01f, 0f), other.gameObject);
+            // The decal sits just above the board surface.
+            MoveBreakDecal(_ballRigidbody.position + new Vector3(0f, -_ballSizeY / 2f + 0.01f, 0f), other.gameObject);
             _ballSquashingState = BallSquashingStates.Squashing;
             // Any bounce ends the hole combo; with the fireball set, the bounce also smashes the
             // floor it landed on.

@@ -55,9 +55,7 @@ public class GameControls : MonoBehaviour
         {
             _currentMouseXPos = Input.mousePosition.x / Screen.width;
             _diff = _lastMouseXPos - _currentMouseXPos;
-            // Mathf.Sign returns 1 for zero too, so a frame with no movement also clears the
-            // rotate-right achievement flag, not only a leftward drag.
-            if (Mathf.Sign(_diff) == 1)
+            if (_diff > 0)
             {
                 PlayerPrefs.SetInt("CompleteLevelRotatingRight", 0);
             }

@@ -42,6 +42,7 @@ public class ScreenshotController : MonoBehaviour
              // The counter starts at 0 on every run, so captures from an earlier session with the
              // same prefix are overwritten.
              string captureName = nameOfImageStartsWith + "_" + (counter++) + ".png";
+             ScreenCapture.CaptureScreenshot(captureName);
  
              if (_showToast)
              {
@@ -57,10 +58,6 @@ public class ScreenshotController : MonoBehaviour
 
     IEnumerator toastShowIE(string currentToastText)
     {
-        // The capture is taken only inside this coroutine, so nothing is saved when _showToast is
-        // false, even though the log line says it was.
-        ScreenCapture.CaptureScreenshot(currentToastText);
-
         _canvasGroup.alpha = 0;
         _bgImage.gameObject.SetActive(true);
         _toastText.text = "File " + currentToastText + " saved!";

@@ -102,9 +102,10 @@ public class JobTests
         var ball = Game.Ball;
         Assert.Equal(new Vector3(0f, 6f, 0f), ball.GetComponent<Rigidbody>().velocity);
         Assert.Equal(1, Game.Printed("AudioSource OneShot: PlayOneShot Bounce"));
-        // Placed on the board's top, then lowered to the decal just above it.
-        Assert.Equal(0.11f, ball.transform.position.y, 3);
-        Assert.Equal(ball.transform.position, board.transform.GetChild(0).position);
+        // The ball rests on the board's top (0.1) by its half height (0.25); the decal sits just
+        // above the board's surface.
+        Assert.Equal(0.35f, ball.transform.position.y, 3);
+        Assert.Equal(0.11f, board.transform.GetChild(0).position.y, 3);
         Assert.NotEqual(Vector3.one, ball.BallTransformMesh.localScale);
         Program.Run(0.2f);
         Assert.Equal(Vector3.one, ball.BallTransformMesh.localScale);
@@ -167,7 +168,7 @@ public class JobTests
     [Fact]
     public void Job09_FailOnRedThenContinueRestartOrRestartProgress()
     {
-        var level = Game.Play();
+        var level = Game.Play(seconds: 8.2f);
         Program.Hit(Game.Piece(0, "Red"));
         Assert.True(level.OverlayMenu.activeSelf);
         Assert.True(Game.Ball.GetComponent<Rigidbody>().isKinematic);
@@ -177,8 +178,8 @@ public class JobTests
         Assert.Equal(1, Game.Printed("Rewarded Video Finished"));
         Assert.False(level.OverlayMenu.activeSelf);
         Assert.Equal(30f, level.transform.GetChild(0).Find("Ring").position.y);
-        Program.Run(2.5f);
-        Assert.Equal("59", level.TimerLabelHUD.text);
+        Program.Run(1.1f);
+        Assert.Equal("60", level.TimerLabelHUD.text);
         Assert.False(Game.Ball.GetComponent<Rigidbody>().isKinematic);
 
         level.RestartLevel();
@@ -187,12 +188,17 @@ public class JobTests
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Equal(2, PlayerPrefs.GetInt("AllTimeSameLevelPlaytrough"));
 
-        PlayerPrefs.SetInt("LevelReached", 4);
-        GameManager.instance.CurrentLevel = 4;
-        Game.Level.RestartProgress();
+        level = Game.Play(() => PlayerPrefs.SetInt("LevelReached", 6));
+        Program.Hit(Game.Piece(0, "Red"));
+        level.RestartProgress();
         Program.Run(0.1f);
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelReached"));
         Assert.Equal("1", Game.Level.LevelNumberLabelHUD.text);
+        for (int i = 0; i < Game.Level.transform.childCount; i++)
+        {
+            Assert.Equal(-1.9f * i, Game.Level.transform.GetChild(i).position.y, 3);
+        }
     }
 
     [Fact]
@@ -232,11 +238,20 @@ public class JobTests
     public void Job12_DragTurnsTheTowerAndArrowKeysTurnTheNextFloor()
     {
         var level = Game.Play();
-        Engine.SetInput(new Vector3(700f, 500f, 0f), true);
-        Engine.Frame(Program.FrameLength);
-        Engine.SetInput(new Vector3(400f, 500f, 0f), true);
-        Engine.Frame(Program.FrameLength);
-        Assert.Equal(300f * 300f / 1080f, level.transform.eulerAngles.y, 2);
+        Action<float, float> drag = (from, to) =>
+        {
+            Engine.SetInput(new Vector3(from, 500f, 0f), true);
+            Engine.Frame(Program.FrameLength);
+            Engine.SetInput(new Vector3(to, 500f, 0f), true);
+            Engine.Frame(Program.FrameLength);
+            Engine.SetInput(new Vector3(to, 500f, 0f), false);
+            Engine.Frame(Program.FrameLength);
+        };
+        drag(300f, 840f);
+        Assert.Equal(1, PlayerPrefs.GetInt("CompleteLevelRotatingRight"));
+        var turned = level.transform.eulerAngles.y;
+        drag(700f, 400f);
+        Assert.Equal(300f * 300f / 1080f, level.transform.eulerAngles.y - turned, 2);
         Assert.Equal(0, PlayerPrefs.GetInt("CompleteLevelRotatingRight"));
 
         Engine.SetInput(new Vector3(400f, 500f, 0f), false, KeyCode.LeftArrow);
@@ -467,5 +482,14 @@ public class JobTests
         Assert.Equal(1f, toast.alpha);
         Program.Run(1.6f);
         Assert.Equal(0f, toast.alpha);
+
+        // With the toast turned off in the scene, F still captures.
+        typeof(ScreenshotController).GetField("_showToast", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(UnityEngine.Object.FindObjectOfType<ScreenshotController>(), false);
+        Engine.SetInput(Vector3.zero, false);
+        Engine.Frame(Program.FrameLength);
+        Engine.SetInput(Vector3.zero, false, KeyCode.F);
+        Engine.Frame(Program.FrameLength);
+        Assert.Equal(1, Game.Printed("ScreenCapture: Screenshot_1.png"));
     }
 }

@@ -113,9 +113,8 @@ namespace Assets._GameAssets.Scripts
                 // while it stays 60.
                 TimerProgressHUD.fillAmount = _currentTime / 60;
                 // CeilToInt keeps the label at 1 until the timer actually reaches 0; e.g. 0.2s
-                // left shows "1". The % 60 turns a full 60.0 into 0, so the label reads 0 for the
-                // opening frame.
-                var seconds = Mathf.CeilToInt(_currentTime) % 60;
+                // left shows "1".
+                var seconds = Mathf.CeilToInt(_currentTime);
                 if (_prevSeconds != seconds)
                 {
                     // Once time goes negative the seconds stop updating the label, leaving the
@@ -476,7 +475,8 @@ namespace Assets._GameAssets.Scripts
             CurrentLevelReached.text = "level " + GameManager.instance.CurrentLevel;
             GameManager.instance.BestScore = 0;
             PlayerPrefs.SetInt("ScoreReached", 0);
-            // Goes back to build index 1, the first level, whatever random mode is set to.
+            GameManager.instance._randomLevelOn = false;
+            // Goes back to build index 1, the first level.
             SceneManager.LoadScene(1);                   
         }
 
