@@ -20,11 +20,7 @@ public static class Program
         Hud("after the splash");
 
         var level = UnityEngine.Object.FindObjectOfType<LevelManager>();
-        Engine.SetInput(new Vector3(700f, 500f, 0f), true);
-        Engine.Frame(FrameLength);
-        Engine.SetInput(new Vector3(400f, 500f, 0f), true);
-        Engine.Frame(FrameLength);
-        Engine.SetInput(new Vector3(400f, 500f, 0f), false);
+        Drag(700f, 400f);
         Run(0.2f);
         Console.WriteLine("tower turned to " + level.transform.eulerAngles + ", CompleteLevelRotatingRight " + PlayerPrefs.GetInt("CompleteLevelRotatingRight"));
 
@@ -79,6 +75,19 @@ public static class Program
         {
             Engine.Frame(FrameLength);
         }
+    }
+
+    /// <summary>
+    /// Presses at one x, moves to the other over a frame and lets go; the release is seen on the
+    /// next frame.
+    /// </summary>
+    public static void Drag(float fromX, float toX)
+    {
+        Engine.SetInput(new Vector3(fromX, 500f, 0f), true);
+        Engine.Frame(FrameLength);
+        Engine.SetInput(new Vector3(toX, 500f, 0f), true);
+        Engine.Frame(FrameLength);
+        Engine.SetInput(new Vector3(toX, 500f, 0f), false);
     }
 
     static GameObject Piece(LevelManager level, int floor, string name)

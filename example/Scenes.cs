@@ -34,7 +34,7 @@ public static class Scenes
     /// <summary>
     /// Fills a [SerializeField] private field, as Unity's scene loader does.
     /// </summary>
-    static void Serialize(object target, string field, object value)
+    public static void Serialize(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }

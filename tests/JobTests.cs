@@ -238,19 +238,11 @@ public class JobTests
     public void Job12_DragTurnsTheTowerAndArrowKeysTurnTheNextFloor()
     {
         var level = Game.Play();
-        Action<float, float> drag = (from, to) =>
-        {
-            Engine.SetInput(new Vector3(from, 500f, 0f), true);
-            Engine.Frame(Program.FrameLength);
-            Engine.SetInput(new Vector3(to, 500f, 0f), true);
-            Engine.Frame(Program.FrameLength);
-            Engine.SetInput(new Vector3(to, 500f, 0f), false);
-            Engine.Frame(Program.FrameLength);
-        };
-        drag(300f, 840f);
+        Program.Drag(300f, 840f);
+        Program.Run(0.2f);
         Assert.Equal(1, PlayerPrefs.GetInt("CompleteLevelRotatingRight"));
         var turned = level.transform.eulerAngles.y;
-        drag(700f, 400f);
+        Program.Drag(700f, 400f);
         Assert.Equal(300f * 300f / 1080f, level.transform.eulerAngles.y - turned, 2);
         Assert.Equal(0, PlayerPrefs.GetInt("CompleteLevelRotatingRight"));
 
@@ -484,8 +476,7 @@ public class JobTests
         Assert.Equal(0f, toast.alpha);
 
         // With the toast turned off in the scene, F still captures.
-        typeof(ScreenshotController).GetField("_showToast", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(UnityEngine.Object.FindObjectOfType<ScreenshotController>(), false);
+        Scenes.Serialize(UnityEngine.Object.FindObjectOfType<ScreenshotController>(), "_showToast", false);
         Engine.SetInput(Vector3.zero, false);
         Engine.Frame(Program.FrameLength);
         Engine.SetInput(Vector3.zero, false, KeyCode.F);
