@@ -171,11 +171,9 @@ public class AchievementsControler : MonoBehaviour {
                     UIScript.Instance.Unlock("ACHIEVEMENT_ID_13", 100);
                 } else if (x >= 10000 && x < 15000) {
                     UIScript.Instance.Unlock("ACHIEVEMENT_ID_14", 100);
-                } else if (x >= 15000 && x < 20000) {
-                    // Scores from 20000 up to 49999, and from 75000 up, fall through every branch
-                    // and unlock nothing.
+                } else if (x >= 15000 && x < 50000) {
                     UIScript.Instance.Unlock("ACHIEVEMENT_ID_15", 100);
-                } else if (x >= 50000 && x < 75000) {
+                } else if (x >= 50000) {
                     UIScript.Instance.Unlock("ACHIEVEMENT_ID_16", 100);
                 }
                 break;

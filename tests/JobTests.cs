@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Assets._GameAssets.Scripts;
 using Assets._GameAssets.Scripts.Utils;
@@ -42,11 +43,31 @@ public class JobTests
         Game.Play(() =>
         {
             PlayerPrefs.SetInt("LevelReached", 1);
-            PlayerPrefs.SetString("DateTimeStart", DateTime.Now.AddHours(-30).ToString());
+            PlayerPrefs.SetString("DateTimeStart", DateTime.Now.AddHours(-30).ToString(CultureInfo.InvariantCulture));
             PlayerPrefs.SetInt("ContinuousDaysPlaying", 1);
         }, 0.1f);
         Assert.Equal(2, PlayerPrefs.GetInt("ContinuousDaysPlaying"));
         Assert.Equal(1, Game.Printed("ReportProgress ACHIEVEMENT_ID_55 100"));
+
+        // A date saved under one locale still reads under another, and the splash goes on.
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+            Game.Play(seconds: 0.1f);
+            var saved = PlayerPrefs.GetString("DateTimeStart");
+            CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+            Game.Play(() =>
+            {
+                PlayerPrefs.SetInt("LevelReached", 1);
+                PlayerPrefs.SetString("DateTimeStart", saved);
+            });
+            Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -162,7 +183,7 @@ public class JobTests
         Program.Run(30.2f);
         Assert.Equal("0", level.TimerLabelHUD.text);
         Assert.True(level.OverlayMenu.activeSelf);
-        Assert.Equal(Strings.LevelFailed, level.OverlayMenuLabel.text);
+        Assert.Equal("LEVEL FAILED!", level.OverlayMenuLabel.text);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Assets._GameAssets.Scripts;
@@ -24,14 +25,14 @@ public class RuleTests
         {
             achievements.CheckAchievementUnlock(AchievementsControler.AchievementsTypes.CompleteXLevels, levels);
         }
-        // One tier per call, and nothing from 20000 to 49999.
-        foreach (var points in new[] { 12000, 20000, 49999, 50000 })
+        // One tier per call, with no gap between tiers and none past the top one.
+        foreach (var points in new[] { 12000, 20000, 80000 })
         {
             achievements.CheckAchievementUnlock(AchievementsControler.AchievementsTypes.ReachXPoints, points);
         }
         achievements.CheckAchievementUnlock(AchievementsControler.AchievementsTypes.WinLast5Seconds, 0);
         achievements.CheckAchievementUnlock(AchievementsControler.AchievementsTypes.LoseOnFirst5Rings, -1);
-        Assert.Equal(new[] { "ACHIEVEMENT_ID_00", "ACHIEVEMENT_ID_14", "ACHIEVEMENT_ID_16", "ACHIEVEMENT_ID_48", "ACHIEVEMENT_ID_54" }, Unlocked());
+        Assert.Equal(new[] { "ACHIEVEMENT_ID_00", "ACHIEVEMENT_ID_14", "ACHIEVEMENT_ID_15", "ACHIEVEMENT_ID_16", "ACHIEVEMENT_ID_48", "ACHIEVEMENT_ID_54" }, Unlocked());
     }
 
     [Fact]
@@ -39,7 +40,7 @@ public class RuleTests
     {
         foreach (var (hours, days) in new[] { (10, 4), (50, 1) })
         {
-            var last = DateTime.Now.AddHours(-hours).ToString();
+            var last = DateTime.Now.AddHours(-hours).ToString(CultureInfo.InvariantCulture);
             Game.Play(() =>
             {
                 PlayerPrefs.SetInt("LevelReached", 1);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 
 namespace Assets._GameAssets.Scripts {
     /// <summary>
@@ -55,19 +56,20 @@ namespace Assets._GameAssets.Scripts {
 
                 // The streak grows by one when the last start was 1 to 2 days ago, for example 30
                 // hours. Past 2 days it resets to 1. Under a day nothing changes. The date
-                // round-trips through ToString and Parse in the current culture.
+                // round-trips through ToString and Parse in the invariant culture, so a change of
+                // locale between starts still reads it.
                 if (PlayerPrefs.GetString("DateTimeStart") != string.Empty)
                 {
-                    TimeSpan dtDiff = System.DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("DateTimeStart"));
+                    TimeSpan dtDiff = System.DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("DateTimeStart"), CultureInfo.InvariantCulture);
                     if ((dtDiff > TimeSpan.FromDays(1)) && (dtDiff < TimeSpan.FromDays(2)))
                     {
                         PlayerPrefs.SetInt("ContinuousDaysPlaying", PlayerPrefs.GetInt("ContinuousDaysPlaying") + 1);
                         AchievementsControler.Instance.CheckAchievementUnlock(AchievementsControler.AchievementsTypes.PlayXDaysInARow, PlayerPrefs.GetInt("ContinuousDaysPlaying"));
-                        PlayerPrefs.SetString("DateTimeStart", DateTime.Now.ToString());
+                        PlayerPrefs.SetString("DateTimeStart", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                     }
                     else if (dtDiff > TimeSpan.FromDays(2))
                     {
-                        PlayerPrefs.SetString("DateTimeStart", DateTime.Now.ToString());
+                        PlayerPrefs.SetString("DateTimeStart", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                         PlayerPrefs.SetInt("ContinuousDaysPlaying", 1);
                     }
                 }
@@ -98,7 +100,7 @@ namespace Assets._GameAssets.Scripts {
                 PlayerPrefs.SetInt("CompleteLevelRotatingRight", 1);
                 PlayerPrefs.SetInt("TotalBlueCubesInLevel", 0);
                 PlayerPrefs.SetInt("CompleteLevelWithNoTimeBoosters", 1);
-                PlayerPrefs.SetString("DateTimeStart", DateTime.Now.ToString());
+                PlayerPrefs.SetString("DateTimeStart", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 PlayerPrefs.SetInt("ContinuousDaysPlaying", 1);
             }
 

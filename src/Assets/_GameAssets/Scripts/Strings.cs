@@ -7,7 +7,7 @@ namespace Assets._GameAssets.Scripts
         /// <summary>
         /// Title text shown on the overlay when the level is failed.
         /// </summary>
-        public static string LevelFailed = "GREAT!";
+        public static string LevelFailed = "LEVEL FAILED!";
 
         public static string LevelCompleted = "LEVEL PASSED!";
     }
