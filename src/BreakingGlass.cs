@@ -40,7 +40,7 @@ public class BreakingGlass : MonoBehaviour
         // Reads the material from child index 1, so a ring needs at least two children.
         _normalMaterial = _brokenParts[1].GetComponent<MeshRenderer>().material;
         _fireBallMaterial = new Material(Shader.Find("Standard"));
-        _fireBallMaterial.color = new Color(255, 170, 0);
+        _fireBallMaterial.color = new Color(1f, 170f / 255f, 0f);
     }
 
     // Use this for initialization

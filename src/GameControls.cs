@@ -68,7 +68,7 @@ public class GameControls : MonoBehaviour
         {
 
 
-            if (CurrentLevelPREFAB.transform.GetChild(_ballController._floorCounter + 1) != null)
+            if (CurrentLevelPREFAB != null && _ballController._floorCounter + 1 < CurrentLevelPREFAB.transform.childCount)
             {
                 if (Input.GetKeyDown(KeyCode.LeftArrow))
                 {

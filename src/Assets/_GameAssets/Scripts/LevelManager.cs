@@ -520,8 +520,8 @@ namespace Assets._GameAssets.Scripts
                     Vector3.MoveTowards(MainMenuButtons.GetComponent<RectTransform>().localScale, scaleEnd, scaleSpeed);
 
                 SoundSwitch.color = Color.Lerp(SoundSwitch.color, colorEnd, 0.5f);
-                ADSSwitch.color = Color.Lerp(SoundSwitch.color, colorEnd, 0.5f);
-                LeaderBoard.color = Color.Lerp(SoundSwitch.color, colorEnd, 0.5f);
+                ADSSwitch.color = Color.Lerp(ADSSwitch.color, colorEnd, 0.5f);
+                LeaderBoard.color = Color.Lerp(LeaderBoard.color, colorEnd, 0.5f);
 
                 yield return new WaitForSeconds(0.01f);
             }
