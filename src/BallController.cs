@@ -38,8 +38,8 @@ public class BallController : MonoBehaviour
     private float _ballSizeY;
     private Rigidbody _ballRigidbody;
     private bool _bounceForbidden;
-    private float _timeStamp;
-    private float _timeStamp2;
+    private float _bounceForbiddenTimeStamp;
+    private float _cameraFollowTimeStamp;
     private float _bounceForbiddenTimer;
     private bool _holeTriggered;
     /// <summary>
@@ -69,7 +69,7 @@ public class BallController : MonoBehaviour
         _highestComboInSigleLevel = 0;
         BrokenGlass = GameObject.FindGameObjectsWithTag("BrokenGlass");
         _floorCounter = 0;
-        _ballStartingSize = transform.Find("SphereMesh").transform.localScale;
+        _ballStartingSize = transform.Find("SphereMesh").localScale;
         _audioManager = Camera.main.transform.parent.Find("AudioSources").GetComponent<AudioManager>();
         _ballSquashingState = BallSquashingStates.Idle;
         _ballJumping = true;
@@ -82,7 +82,7 @@ public class BallController : MonoBehaviour
         _breakDecalsPool = new Queue();
         CreateBreakDecalsPool();
         _lowestPosition = transform.position;
-        _timeStamp2 = Time.time;
+        _cameraFollowTimeStamp = Time.time;
         _ballAudio = GetComponent<AudioSource>();
         _brokenGlassPool = new Queue();
         CreateBrokenGlassPool();
@@ -93,11 +93,11 @@ public class BallController : MonoBehaviour
 
     private void Update()
     {
-        if (_bounceForbidden && Time.time - _timeStamp > _bounceForbiddenTimer)
+        if (_bounceForbidden && Time.time - _bounceForbiddenTimeStamp > _bounceForbiddenTimer)
         {
             _bounceForbidden = false;
         }
-        if (Time.time - _timeStamp2 > _cameraFollowTimer)
+        if (Time.time - _cameraFollowTimeStamp > _cameraFollowTimer)
         {
             _followCamera = true;
         }
@@ -173,7 +173,7 @@ public class BallController : MonoBehaviour
             _ballRigidbody.velocity = Vector3.zero;
             _ballRigidbody.AddForce(Vector3.up * JumpForce, ForceMode.Impulse);
             _bounceForbidden = true;
-            _timeStamp = Time.time;
+            _bounceForbiddenTimeStamp = Time.time;
             // The decal sits just above the board surface.
             MoveBreakDecal(_ballRigidbody.position + new Vector3(0f, -_ballSizeY / 2f + 0.01f, 0f), other.gameObject);
             _ballSquashingState = BallSquashingStates.Squashing;
@@ -280,7 +280,7 @@ public class BallController : MonoBehaviour
         {
             // Each pooled decal uses a randomly chosen prefab and starts parked out of view at y
             // 20.
-            GameObject temp = Instantiate(BreakDecals[Random.Range(0, BreakDecals.Length)], new Vector3(0, 20, 0), Quaternion.identity) as GameObject;
+            GameObject temp = Instantiate(BreakDecals[Random.Range(0, BreakDecals.Length)], new Vector3(0, 20, 0), Quaternion.identity);
 
             _breakDecalsPool.Enqueue(temp);
         }
@@ -369,7 +369,7 @@ public class BallController : MonoBehaviour
             _ballRigidbody.velocity = Vector3.zero;
             _ballRigidbody.AddForce(Vector3.up * JumpForce, ForceMode.Impulse);
             _bounceForbidden = true;
-            _timeStamp = Time.time;
+            _bounceForbiddenTimeStamp = Time.time;
             _pausedCritical = false;
         }
     }

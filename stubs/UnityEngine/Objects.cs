@@ -31,14 +31,14 @@ namespace UnityEngine
         /// <summary>
         /// Copies a GameObject with its tag, children and components, placed at position.
         /// </summary>
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var copy = ((GameObject)original).Copy(null);
+            var copy = (original as GameObject).Copy(null);
             copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.Wake();
-            return copy;
+            return copy as T;
         }
 
         public static void Destroy(Object obj)
