@@ -90,7 +90,7 @@ namespace Assets._GameAssets.Scripts
         private void Awake()
         {
             DonateMoneyPanel = GameObject.FindGameObjectWithTag("DonateMoney");
-            DonateMoneyPanel.transform.gameObject.SetActive(false);
+            DonateMoneyPanel.SetActive(false);
         }
 
         private void Start()
@@ -109,9 +109,7 @@ namespace Assets._GameAssets.Scripts
             if (_timerStarted)
             {
                 _currentTime -= Time.deltaTime;
-                // Fill is divided by 60 rather than TotalTime, so the bar tracks TotalTime only
-                // while it stays 60.
-                TimerProgressHUD.fillAmount = _currentTime / 60;
+                TimerProgressHUD.fillAmount = _currentTime / TotalTime;
                 // CeilToInt keeps the label at 1 until the timer actually reaches 0; e.g. 0.2s
                 // left shows "1".
                 var seconds = Mathf.CeilToInt(_currentTime);
@@ -191,8 +189,7 @@ namespace Assets._GameAssets.Scripts
 
             yield return new WaitForSeconds(1);
             Ball.GetComponent<BallController>().ContinueGameResetFlags();
-            // A continue restores the full 60 seconds directly, not TotalTime.
-            _currentTime = 60f;
+            _currentTime = TotalTime;
             _timerStarted = true;
             GameManager.instance.IsPlaying = true;
         }
@@ -280,9 +277,9 @@ namespace Assets._GameAssets.Scripts
                 }
 
                 var result = this.GetComponentsInChildren<MeshFilter>();
-                foreach (MeshFilter go in result)
+                foreach (MeshFilter meshFilter in result)
                 {
-                    if(go.tag == "BlueCube")
+                    if(meshFilter.tag == "BlueCube")
                     {
                         PlayerPrefs.SetInt("TotalBlueCubesInLevel", PlayerPrefs.GetInt("TotalBlueCubesInLevel") + 1);
                     }
@@ -350,21 +347,21 @@ namespace Assets._GameAssets.Scripts
                 randomFloor.transform.position -= new Vector3(0, i * _distance, 0);
 
                 var result = randomFloor.GetComponentsInChildren<MeshFilter>();
-                foreach (MeshFilter go in result)
+                foreach (MeshFilter meshFilter in result)
                 {
-                    if (go.tag == "BlueCube")
+                    if (meshFilter.tag == "BlueCube")
                     {
                         PlayerPrefs.SetInt("TotalBlueCubesInLevel", PlayerPrefs.GetInt("TotalBlueCubesInLevel") + 1);
                     }
                 }
 
-                MeshFilter[] cubes = randomFloor.transform.GetComponentsInChildren<MeshFilter>(false);
-                foreach (MeshFilter cube in cubes)
+                MeshFilter[] meshFilters = randomFloor.transform.GetComponentsInChildren<MeshFilter>(false);
+                foreach (MeshFilter meshFilter in meshFilters)
                 {
                     // About one in ten red pieces whose mesh name contains "325o" gets ObstacleRot
                     // and starts swinging.
-                    if (cube.tag == "Red" && (cube.mesh.name.Contains("325o")) && Random.Range(0, 10) == 0)
-                        cube.gameObject.AddComponent<ObstacleRot>();
+                    if (meshFilter.tag == "Red" && (meshFilter.mesh.name.Contains("325o")) && Random.Range(0, 10) == 0)
+                        meshFilter.gameObject.AddComponent<ObstacleRot>();
                 }
 
             }
