@@ -80,9 +80,9 @@ public class AudioManager : MonoBehaviour
     /// <summary>
     /// Stop given unique sound.
     /// </summary>
-    public void Stop(SoundTypes soundName)
+    public void Stop(SoundTypes soundType)
     {
-        var audioSource = GetAudioSourceSoundEffectByName(System.Enum.GetName(typeof(SoundTypes), soundName));
+        var audioSource = GetAudioSourceSoundEffectByName(System.Enum.GetName(typeof(SoundTypes), soundType));
         // Throws when no source has this name, because the lookup returns null.
         audioSource.Stop();
     }

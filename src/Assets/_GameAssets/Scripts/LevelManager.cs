@@ -302,27 +302,27 @@ namespace Assets._GameAssets.Scripts
                 switch (_floorType)
                 {
                     case FloorTypes.Easy:
-                        var nbRand = Random.Range(0, EasyFloors.Count);
-                        randomFloor = EasyFloors[nbRand];
-                        EasyFloors.RemoveAt(nbRand);
+                        var easyIndex = Random.Range(0, EasyFloors.Count);
+                        randomFloor = EasyFloors[easyIndex];
+                        EasyFloors.RemoveAt(easyIndex);
                         if(EasyFloors.Count == 0)
                         {
                             Debug.Log("Run out of Easy floors");
                         }
                         break;
                     case FloorTypes.Medium:
-                        var nbRand2 = Random.Range(0, MediumFloors.Count);
-                        randomFloor = MediumFloors[nbRand2];
-                        MediumFloors.RemoveAt(nbRand2);
+                        var mediumIndex = Random.Range(0, MediumFloors.Count);
+                        randomFloor = MediumFloors[mediumIndex];
+                        MediumFloors.RemoveAt(mediumIndex);
                         if (MediumFloors.Count == 0)
                         {
                             Debug.Log("Run out of Medium floors");
                         }
                         break;
                     case FloorTypes.Hard:
-                        var nbRand3 = Random.Range(0, HardFloors.Count);
-                        randomFloor = HardFloors[nbRand3];
-                        HardFloors.RemoveAt(nbRand3);
+                        var hardIndex = Random.Range(0, HardFloors.Count);
+                        randomFloor = HardFloors[hardIndex];
+                        HardFloors.RemoveAt(hardIndex);
                         if (HardFloors.Count == 0)
                         {
                             Debug.Log("Run out of Hard floors");
